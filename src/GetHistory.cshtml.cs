@@ -276,8 +276,8 @@ WriteAttribute("src", Tuple.Create(" src=\"", 2783), Tuple.Create("\"", 2811)
 , 2789), false)
 );
 
-WriteLiteral(" integrity=\"sha384-DWB63hEsGmwEHNpJSJGMVJGy/sp+TyTvsxTpyc6X7iP0YkzR1SixZzWzFjV09" +
-"EWb\"");
+WriteLiteral(" integrity=\"sha384-GY91vtUSRpCMkStmZ3BI4RI309/bQDTAJLQ1qgMz1POMCSyNPdb0MhpBnuz+1" +
+"q1s\"");
 
 WriteLiteral(" crossorigin=\"anonymous\"");
 
