@@ -22,7 +22,7 @@ protected System.Web.HttpApplication ApplicationInstance {
 }
 public override void Execute()
 {
- string ID = Request["UserID3"]; Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var selectCommand = db.Query(queryHistory, ID); var userQuery = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
+ string ID = Request["UserID3"]; Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var selectCommand = db.Query(queryHistory, ID) ?? new object[0]; var userQuery = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
 
 WriteLiteral("\r\n\r\n<!DOCTYPE html>\r\n<html");
 

@@ -43,7 +43,8 @@ using WebMatrix.Data;
 
 		case "AreaCodes":
 			dbQuery = "SELECT ID, AreaCode, Region FROM AreaCodes WHERE CountryID=@0 ORDER BY AreaCode";
-			rows = db.Query(dbQuery, webID);
+			// Mono's WebMatrix.Data answers null, not an empty list, where no row matches.
+			rows = db.Query(dbQuery, webID) ?? new object[0];
 			foreach (var row in rows)
 			{
 				Write(row.ID);
@@ -59,7 +60,7 @@ using WebMatrix.Data;
 			var condition1 = this.Request["Condition1"];
 
 			dbQuery = "SELECT ID,AreaCode,Region FROM AreaCodes WHERE CountryID=@0 AND AreaCode LIKE @1";
-			rows = db.Query(dbQuery, webID, condition1 + "%");
+			rows = db.Query(dbQuery, webID, condition1 + "%") ?? new object[0];
 			foreach (var row in rows)
 			{
 				Write(row.ID);
@@ -86,7 +87,7 @@ using WebMatrix.Data;
 
 		case "PremiumNumbers":
 			dbQuery = "SELECT PremStart,PremEnd FROM PremiumNumbers WHERE CountryID=@0";
-			rows = db.Query(dbQuery, webID);
+			rows = db.Query(dbQuery, webID) ?? new object[0];
 			foreach (var row in rows)
 			{
 				Write(row.PremStart);
@@ -117,7 +118,7 @@ using WebMatrix.Data;
 
 		case "CountryList":
 			dbQuery = "SELECT CountryID, CountryCode, CountryName FROM DialRules WHERE ShowInCountryList = 1 ORDER BY CountryName";
-			rows = db.Query(dbQuery);
+			rows = db.Query(dbQuery) ?? new object[0];
 			foreach (var row in rows)
 			{
 				Write(row.CountryID);
@@ -131,7 +132,7 @@ using WebMatrix.Data;
 
 		case "ExtensionList":
 			dbQuery = "SELECT Name,DID,SingleNum,BaseNum,ExtStart,ExtEnd,ExtDigits,LyncOnly FROM Extensions WHERE RuleSetID=@0";
-			rows = db.Query(dbQuery, webID);
+			rows = db.Query(dbQuery, webID) ?? new object[0];
 			foreach (var row in rows)
 			{
 				Write(Html.Raw(row.Name));

@@ -43,6 +43,7 @@ public class SiteTests(Site site) : IClassFixture<Site>
     [InlineData("Query=NANPAPrefix&ID=512555", "Austin,TX\r\n")]
     [InlineData("Query=NANPAPrefix&ID=999999", "")]
     [InlineData("Query=PremiumNumbers&ID=GB", "09,0999\r\n118,1189\r\n")]
+    [InlineData("Query=PremiumNumbers&ID=US", "")]
     [InlineData("Query=CountryInfo&ID=GB", "44,0,0,2,9,00,en\r\n")]
     [InlineData("Query=CountryList", "GB,44,United Kingdom\r\nUS,1,United States\r\n")]
     [InlineData("Query=ExtensionList&ID=7", "Sales,5125550100,0,0,51255501,100,199,3\r\nLobby,5125550200,1,1,,200,200,3\r\n")]
