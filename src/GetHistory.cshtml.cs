@@ -22,7 +22,8 @@ protected System.Web.HttpApplication ApplicationInstance {
 }
 public override void Execute()
 {
- string ID = Request["UserID3"]; Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var selectCommand = db.Query(queryHistory, ID) ?? new object[0]; var userQuery = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
+ string ID = Request["UserID3"]; using Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var selectCommand = db.Query(queryHistory, ID) ?? new object[0]; var userQuery = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
+ if (userQuery == null) { Response.StatusCode = 404; return; }
 
 WriteLiteral("\r\n\r\n<!DOCTYPE html>\r\n<html");
 
@@ -276,8 +277,7 @@ WriteAttribute("src", Tuple.Create(" src=\"", 2783), Tuple.Create("\"", 2811)
 , 2789), false)
 );
 
-WriteLiteral(" integrity=\"sha384-GY91vtUSRpCMkStmZ3BI4RI309/bQDTAJLQ1qgMz1POMCSyNPdb0MhpBnuz+1" +
-"q1s\"");
+WriteLiteral(" integrity=\"sha384-bE/EHNc21YbZ4Qxf7nL9cuNtMfafsT8gneDqPznZLEi7cwiJh9qOX0A23nK1pN4A\"");
 
 WriteLiteral(" crossorigin=\"anonymous\"");
 

@@ -23,7 +23,7 @@ using WebMatrix.Data;
 	var webReq = this.Request["Query"];
 	var webID = this.Request["ID"] ?? "";
 	
-	var db = Database.Open("UCDialplansDB");
+	using var db = Database.Open("UCDialplansDB");
 	var dbQuery = "";
 	
 	dynamic rows;
@@ -35,6 +35,10 @@ using WebMatrix.Data;
 		case "AreaCodeSelect":
 			dbQuery = "SELECT AreaCode, Region FROM AreaCodes WHERE ID=@0";
 			rows = db.QuerySingle(dbQuery, webID);
+			if (rows == null)
+			{
+				break;
+			}
 			Write(rows.AreaCode);
 			Write(",");
 			Write(Html.Raw(rows.Region));
@@ -100,6 +104,10 @@ using WebMatrix.Data;
 		case "CountryInfo":
 			dbQuery = "SELECT CountryCode, PrefixRequired, DropList, (SELECT COUNT(*) FROM PremiumNumbers WHERE CountryID = @0) as PremNumCount, National, AllCalls, ISOLangCode FROM DialRules as D JOIN Languages as L ON D.ISOLangCode = L.ID WHERE CountryID = @0";
 			rows = db.QuerySingle(dbQuery, webID);
+			if (rows == null)
+			{
+				break;
+			}
 			Write(rows.CountryCode);
 			Write(",");
 			Write(rows.PrefixRequired);
@@ -135,7 +143,7 @@ using WebMatrix.Data;
 			rows = db.Query(dbQuery, webID) ?? new object[0];
 			foreach (var row in rows)
 			{
-				Write(Html.Raw(row.Name));
+				Write(row.Name);
 				Write(",");
 				Write(row.DID);
 				Write(",");
@@ -157,6 +165,10 @@ using WebMatrix.Data;
 		case "UserClass":
 			dbQuery = "SELECT Class FROM Users WHERE UserID=@0";
 			rows = db.QuerySingle(dbQuery, webID);
+			if (rows == null)
+			{
+				break;
+			}
 			Write(rows.Class);
 			break;
 

@@ -16,7 +16,7 @@ namespace ASP
 
         public override void Execute()
         {
-WebMatrix.Data.Database db = WebMatrix.Data.Database.Open("UCDialplansDB");
+using WebMatrix.Data.Database db = WebMatrix.Data.Database.Open("UCDialplansDB");
 // The INNER JOIN drops rule sets with no matching country row, and a country whose name appears
 // under several CountryIDs is counted once; ties at tenth place are cut arbitrarily.
 var data = db.Query("SELECT TOP 10 DialRules.CountryName as Country, count(*) as Rulesets FROM Rulesets INNER JOIN DialRules ON DialRules.CountryID = Rulesets.CountryID GROUP BY DialRules.CountryName ORDER BY Count(*) DESC ") ?? new object[0];

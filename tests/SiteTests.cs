@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Security.Cryptography;
 using Xunit;
 
-// Makes a fresh database from the schema and data.sql, then serves the site through start.sh on a port of its own.
 public class Site : IDisposable
 {
     static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
@@ -46,7 +45,7 @@ public class SiteTests(Site site) : IClassFixture<Site>
     [InlineData("Query=PremiumNumbers&ID=US", "")]
     [InlineData("Query=CountryInfo&ID=GB", "44,0,0,2,9,00,en\r\n")]
     [InlineData("Query=CountryList", "GB,44,United Kingdom\r\nUS,1,United States\r\n")]
-    [InlineData("Query=ExtensionList&ID=7", "Sales,5125550100,0,0,51255501,100,199,3\r\nLobby,5125550200,1,1,,200,200,3\r\n")]
+    [InlineData("Query=ExtensionList&ID=7", "Sales,5125550100,0,0,51255501,100,199,3\r\nLobby &amp; Hall,5125550200,1,1,,200,200,3\r\n")]
     [InlineData("Query=UserClass&ID=u1", "2")]
     [InlineData("Query=DonationCount&ID=u1", "2,3,2,25.5\r\n")]
     [InlineData("Query=DonationCount&ID=u3", "")]

@@ -8,4 +8,4 @@ INSERT INTO Languages VALUES ('en'), ('fr');
 INSERT INTO AreaCodes VALUES (1, 'GB', '20', 'London'), (2, 'GB', '113', 'Leeds'), (3, 'GB', '114', 'Sheffield &amp; Rotherham');
 INSERT INTO NANPA_Prefix VALUES ('512555', 'Austin', 'TX');
 INSERT INTO PremiumNumbers VALUES ('GB', '09', '0999'), ('GB', '118', '1189');
-INSERT INTO Extensions VALUES (7, 'Sales', '5125550100', 0, '51255501', 100, 199, 3, 0), (7, 'Lobby', '5125550200', 1, '', 200, 200, 3, 1);
+INSERT INTO Extensions VALUES (7, 'Sales', '5125550100', 0, '51255501', 100, 199, 3, 0), (7, 'Lobby & Hall', '5125550200', 1, '', 200, 200, 3, 1);
