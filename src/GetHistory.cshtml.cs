@@ -22,8 +22,8 @@ protected System.Web.HttpApplication ApplicationInstance {
 }
 public override void Execute()
 {
- string ID = Request["UserID3"]; using Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var selectCommand = db.Query(queryHistory, ID) ?? new object[0]; var userQuery = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
- if (userQuery == null) { Response.StatusCode = 404; return; }
+ string ID = Request["UserID3"]; using Database db = Database.Open("UCDialplansDB"); string queryHistory = "SELECT * FROM Rulesets WHERE UserID=@0"; var rulesets = db.Query(queryHistory, ID) ?? new object[0]; var user = db.QuerySingle("SELECT * FROM Users WHERE UserID=@0", ID); int row = 1; 
+ if (user == null) { Response.StatusCode = 404; return; }
 
 WriteLiteral("\r\n\r\n<!DOCTYPE html>\r\n<html");
 
@@ -35,15 +35,15 @@ WriteLiteral(" charset=\"utf-8\"");
 
 WriteLiteral(" />\r\n\t<title>Ruleset History for ");
 
-Write(userQuery.FirstName);
+Write(user.FirstName);
 
 WriteLiteral(" ");
 
-Write(userQuery.LastName);
+Write(user.LastName);
 
 WriteLiteral(" (");
 
-Write(userQuery.EmailAddress);
+Write(user.EmailAddress);
 
 WriteLiteral(")</title>\r\n\t<link");
 
@@ -58,15 +58,15 @@ WriteAttribute("href", Tuple.Create(" href=\"", 513), Tuple.Create("\"", 540)
 
 WriteLiteral(" />\r\n</head>\r\n<body>\r\n    <header>\r\n        <h1>Ruleset History for ");
 
-Write(userQuery.FirstName);
+Write(user.FirstName);
 
 WriteLiteral(" ");
 
-Write(userQuery.LastName);
+Write(user.LastName);
 
 WriteLiteral(" (");
 
-Write(userQuery.EmailAddress);
+Write(user.EmailAddress);
 
 WriteLiteral(")<!--<div class=\"instructions\">Click a row to load into UCDialplans.com</div>--></h" +
 "1>\r\n    </header>\r\n    <div");
@@ -86,7 +86,7 @@ WriteLiteral(">\r\n            <thead>\r\n                <tr>\r\n              
 "                <th>Simple Rules</th>\r\n                    <th>Extensions</t" +
 "h>\r\n                </tr>\r\n            </thead>\r\n            <tbody>\r\n");
 
-foreach (var row1 in selectCommand) { 
+foreach (var row1 in rulesets) { 
 
 WriteLiteral("                    <tr");
 
